@@ -1,0 +1,9 @@
+using System;
+
+namespace Demo
+{
+  public class Rule
+  {
+    public Guid Identifier { get; set; }
+  }
+}

@@ -1,0 +1,6 @@
+namespace Demo
+{
+  public enum WarningStufe
+  {
+  }
+}
