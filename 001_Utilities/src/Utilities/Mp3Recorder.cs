@@ -99,7 +99,7 @@ namespace Utilities
         logger.DebugFormat("param: {0}", param);
         ProcessStartInfo start = new ProcessStartInfo()
         {
-          FileName = "\"" + exe + "\"",
+          FileName = exe,
           Arguments = param,
           WindowStyle = ProcessWindowStyle.Hidden,
           CreateNoWindow = true
