@@ -53,11 +53,11 @@ namespace Utilities.Tests
     }
 
     [Fact]
-    public void PrintLogsTheMissingPrinter()
+    public void PrintLogsAMissingPrinter()
     {
       MemoryAppender log = new MemoryAppender();
       BasicConfigurator.Configure(log);
-      Assert.True(Run.Perform(2, 21, new Print { Text = "RIC {RIC}" }, out string returncode));
+      Assert.True(Run.Perform(2, 21, new Print { PrinterName = "No such printer", Text = "RIC {RIC}" }, out string returncode));
       Assert.Contains(log.GetEvents(), e => e.RenderedMessage.StartsWith("Printing failed"));
     }
   }
