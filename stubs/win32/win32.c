@@ -35,9 +35,40 @@ int SetForegroundWindow(void *window)
 #endif
 
 #ifdef LIB_advapi32
-int InitiateSystemShutdown(const char *machine, const char *message, long long timeout, int forceAppsClosed, int reboot)
+#include <string.h>
+
+/* As on Windows, InitiateSystemShutdown is refused until the process has enabled the shutdown
+ * privilege (LUID 19 here) in its token. */
+struct TokenPrivilege { unsigned int count; unsigned int luidLow; int luidHigh; unsigned int attributes; };
+static int shutdownPrivilegeEnabled;
+
+int OpenProcessToken(void *process, unsigned int access, void **token)
 {
-    printf("advapi32: InitiateSystemShutdown timeout=%lld force=%d reboot=%d (not done)\n", timeout, forceAppsClosed, reboot);
+    *token = (void *)1;
+    return 1;
+}
+
+int LookupPrivilegeValue(const char *system, const char *name, long long *luid)
+{
+    *luid = strcmp(name, "SeShutdownPrivilege") == 0 ? 19 : 0;
+    return *luid != 0;
+}
+
+int AdjustTokenPrivileges(void *token, int disableAll, struct TokenPrivilege *state, unsigned int length, void *previous, void *returnLength)
+{
+    shutdownPrivilegeEnabled = !disableAll && state->count == 1 && state->luidLow == 19 && (state->attributes & 2);
+    printf("advapi32: AdjustTokenPrivileges shutdown privilege %s\n", shutdownPrivilegeEnabled ? "enabled" : "not enabled");
+    return 1;
+}
+
+int InitiateSystemShutdown(const char *machine, const char *message, unsigned int timeout, int forceAppsClosed, int reboot)
+{
+    if (!shutdownPrivilegeEnabled)
+    {
+        printf("advapi32: InitiateSystemShutdown access denied\n");
+        return 0;
+    }
+    printf("advapi32: InitiateSystemShutdown timeout=%u force=%d reboot=%d (not done)\n", timeout, forceAppsClosed, reboot);
     return 1;
 }
 #endif

@@ -205,8 +205,7 @@ namespace Demo
         }
         if (ActionTypeDetail == (int)Plugin.RebootPc)
         {
-          Utilities.Reboot.DoReboot();
-          return true;
+          return Utilities.Reboot.DoReboot();
         }
         if (ActionTypeDetail == (int)Plugin.WakeOnLan)
         {
