@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Demo;
 using Xunit;
 
@@ -52,21 +53,53 @@ namespace Utilities.Tests
     }
 
     [Fact]
-    public void Sms77StartsTls()
+    public void FittcomEncodesTheTextAndCountsItsLength()
+    {
+      using (HttpPeer gateway = new HttpPeer("OK"))
+      {
+        SMS sms = Sms("Fittcom", gateway.Port, "01711234567");
+        sms.text = "Alarm & {RIC} 50%";
+        Assert.True(Run.Perform(2, 0, sms, out string returncode));
+        Assert.Equal("SMS erfolgreich versendet", returncode);
+        Assert.Contains("&msg=Alarm+%26+1234+50%25&msglength=16&", Assert.Single(gateway.Requests));
+      }
+    }
+
+    [Fact]
+    public void CmSendsToEveryRecipientAndReportsTheGatewayError()
+    {
+      using (HttpPeer proxy = new HttpPeer("", "502 Bad Gateway").AsProxy())
+      {
+        Assert.False(Run.Perform(2, 0, Sms("CM", 0, "01711234567", "01727654321"), out string returncode));
+        Assert.NotEmpty(returncode);
+        Assert.Equal(2, proxy.Requests.Count);
+        Assert.All(proxy.Requests, r => Assert.StartsWith("CONNECT gw.cmtelecom.com:443 ", r));
+      }
+    }
+
+    [Fact]
+    public void Sms77ReportsWhatTlsGot()
     {
       using (HttpPeer proxy = new HttpPeer(""))
       {
         Environment.SetEnvironmentVariable("http_proxy", proxy.Url);
         try
         {
-          Assert.True(Run.Perform(2, 0, Sms("sms77", 0, "01711234567"), out string returncode), returncode);
+          Assert.False(Run.Perform(2, 0, Sms("sms77", 0, "01711234567"), out string returncode));
+          Assert.NotEmpty(returncode);
+          Assert.StartsWith("CONNECT gateway.sms77.io:443 ", Assert.Single(proxy.Requests));
+          File.Move("tls.exe", "tls.exe.away");
+          Assert.False(Run.Perform(2, 0, Sms("sms77", 0, "01711234567"), out returncode));
+          Assert.Contains("tls.exe", returncode);
         }
         finally
         {
           Environment.SetEnvironmentVariable("http_proxy", null);
+          if (File.Exists("tls.exe.away"))
+          {
+            File.Move("tls.exe.away", "tls.exe");
+          }
         }
-        Run.WaitFor(() => proxy.Requests.Count > 0);
-        Assert.StartsWith("CONNECT gateway.sms77.io:443 ", proxy.Requests[0]);
       }
     }
   }

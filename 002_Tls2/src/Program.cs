@@ -18,7 +18,7 @@ namespace Tls2
             HttpWebResponse sitesrt = (HttpWebResponse) req.GetResponse();
             using (StreamReader st = new StreamReader(sitesrt.GetResponseStream()))
             {
-                string tral = st.ReadToEnd();
+                System.Console.Write(st.ReadToEnd());
             }
         }
     }

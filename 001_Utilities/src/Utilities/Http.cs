@@ -9,11 +9,19 @@ namespace Utilities
   {
     /// <summary>
     /// POSTs the body as JSON or form-encoded and returns the reply's text; code is the reply's
-    /// status, error statuses included. A failed connection throws WebException.
+    /// status, error statuses included. A failed connection returns its error, with code Unused.
     /// </summary>
     public static string HttpPost(string url, string body, out HttpStatusCode code, bool json)
     {
-      return Request("POST", url, body, json ? "application/json" : "application/x-www-form-urlencoded", out code);
+      code = HttpStatusCode.Unused;
+      try
+      {
+        return Request("POST", url, body, json ? "application/json" : "application/x-www-form-urlencoded", out code);
+      }
+      catch (WebException ex)
+      {
+        return ex.Message;
+      }
     }
 
     /// <summary>
