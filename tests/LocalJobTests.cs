@@ -79,6 +79,9 @@ namespace Utilities.Tests
       Rec rec = new Rec { TargetDir = dir, FileNameFormat = "{RIC}_alarm", DeviceName = "Card", Line = "Line in", Duration = 60000 };
       Assert.True(Run.Perform(3, 0, rec, out string returncode), returncode);
       Run.WaitFor(() => Directory.GetFiles(dir, "1234_alarm-*.mp3").Length == 1);
+      rec.FileNameFormat = "{RIC}_fixed{NoTimestamp}";
+      Assert.True(Run.Perform(3, 0, rec, out returncode), returncode);
+      Run.WaitFor(() => File.Exists(Path.Combine(dir, "1234_fixed.mp3")));
     }
 
     [Fact]

@@ -69,7 +69,7 @@ namespace Utilities
       }
       else
       {
-        fileName = fileName.Replace("{NoTimestamp}", string.Empty);
+        fileName = fileName.Replace("{NoTimestamp}", string.Empty) + ".mp3";
       }
 
 
@@ -104,9 +104,11 @@ namespace Utilities
           WindowStyle = ProcessWindowStyle.Hidden,
           CreateNoWindow = true
         };
-        Process p = new Process();
-        p.StartInfo = start;
-        p.Start();
+        using (Process p = new Process())
+        {
+          p.StartInfo = start;
+          p.Start();
+        }
       }
       catch (Exception ex)
       {

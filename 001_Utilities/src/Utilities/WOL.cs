@@ -25,28 +25,30 @@ namespace Utilities
     {
 
       byte[] macByte = ConvertStringToByte(_mac);
-      UdpClient client = new UdpClient();
-      client.Connect(IPAddress.Broadcast, 0);
-
-
-      // Six 0xFF bytes followed by the 6-byte MAC repeated 16 times: 6 + 16*6 = 102 bytes.
-      byte[] packet = new byte[17 * 6];
-
-      for (int i = 0; i < 6; i++)
+      using (UdpClient client = new UdpClient())
       {
-        packet[i] = 0xFF;
-      }
+        client.Connect(IPAddress.Broadcast, 9);
 
-      for (int i = 1; i <= 16; i++)
-      {
-        for (int j = 0; j < 6; j++)
+
+        // Six 0xFF bytes followed by the 6-byte MAC repeated 16 times: 6 + 16*6 = 102 bytes.
+        byte[] packet = new byte[17 * 6];
+
+        for (int i = 0; i < 6; i++)
         {
-
-          packet[i * 6 + j] = macByte[j];
+          packet[i] = 0xFF;
         }
-      }
 
-      client.Send(packet, packet.Length);
+        for (int i = 1; i <= 16; i++)
+        {
+          for (int j = 0; j < 6; j++)
+          {
+
+            packet[i * 6 + j] = macByte[j];
+          }
+        }
+
+        client.Send(packet, packet.Length);
+      }
 
       return true;
 
