@@ -13,15 +13,7 @@ namespace Utilities
     /// </summary>
     public static string HttpPost(string url, string body, out HttpStatusCode code, bool json)
     {
-      code = HttpStatusCode.Unused;
-      try
-      {
-        return Request("POST", url, body, json ? "application/json" : "application/x-www-form-urlencoded", out code);
-      }
-      catch (WebException ex)
-      {
-        return ex.Message;
-      }
+      return Request("POST", url, body, json ? "application/json" : "application/x-www-form-urlencoded", out code);
     }
 
     /// <summary>
@@ -30,51 +22,51 @@ namespace Utilities
     /// </summary>
     public static bool TryRequest(string method, string url, string body, string contentType, out string reply)
     {
-      try
-      {
-        HttpStatusCode code;
-        reply = Request(method, url, body, contentType, out code);
-        return code == HttpStatusCode.OK;
-      }
-      catch (Exception ex)
-      {
-        reply = ex.Message;
-        return false;
-      }
+      HttpStatusCode code;
+      reply = Request(method, url, body, contentType, out code);
+      return code == HttpStatusCode.OK;
     }
 
     /// <summary>
     /// Sends the request through WebRequest, so through WebRequest.DefaultWebProxy; a null body
-    /// sends none.
+    /// sends none. A failed request returns its error, with code Unused.
     /// </summary>
     public static string Request(string method, string url, string body, string contentType, out HttpStatusCode code)
     {
-      HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-      request.Method = method;
-      if (body != null)
-      {
-        byte[] data = Encoding.UTF8.GetBytes(body);
-        request.ContentType = contentType;
-        request.ContentLength = data.Length;
-        using (Stream stream = request.GetRequestStream())
-        {
-          stream.Write(data, 0, data.Length);
-        }
-      }
-      HttpWebResponse response;
+      code = HttpStatusCode.Unused;
       try
       {
-        response = (HttpWebResponse)request.GetResponse();
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+        request.Method = method;
+        if (body != null)
+        {
+          byte[] data = Encoding.UTF8.GetBytes(body);
+          request.ContentType = contentType;
+          request.ContentLength = data.Length;
+          using (Stream stream = request.GetRequestStream())
+          {
+            stream.Write(data, 0, data.Length);
+          }
+        }
+        HttpWebResponse response;
+        try
+        {
+          response = (HttpWebResponse)request.GetResponse();
+        }
+        catch (WebException ex) when (ex.Response != null)
+        {
+          response = (HttpWebResponse)ex.Response;
+        }
+        using (response)
+        using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+        {
+          code = response.StatusCode;
+          return reader.ReadToEnd();
+        }
       }
-      catch (WebException ex) when (ex.Response != null)
+      catch (Exception ex)
       {
-        response = (HttpWebResponse)ex.Response;
-      }
-      using (response)
-      using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-      {
-        code = response.StatusCode;
-        return reader.ReadToEnd();
+        return ex.Message;
       }
     }
   }
