@@ -15,10 +15,10 @@ namespace Tls2
             req.Method = "POST";
 
             // Error statuses and failed connections throw WebException here, ending the program.
-            HttpWebResponse sitesrt = (HttpWebResponse) req.GetResponse();
-            using (StreamReader st = new StreamReader(sitesrt.GetResponseStream()))
+            HttpWebResponse response = (HttpWebResponse) req.GetResponse();
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
             {
-                System.Console.Write(st.ReadToEnd());
+                System.Console.Write(reader.ReadToEnd());
             }
         }
     }
