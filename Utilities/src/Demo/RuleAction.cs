@@ -153,16 +153,7 @@ namespace Demo
           SkypeControl.SkypeProxy skype = new SkypeControl.SkypeProxy();
           if (skype.Conect())
           {
-            // Always true, so a CALL command to ActionLine is always sent.
-            bool isCallRequest = true;
-
-            string command = "";
-            if (isCallRequest)
-            {
-              command = "#abc CALL " + ActionLine;
-            }
-
-            skype.Command(command);
+            skype.Command("#abc CALL " + ActionLine);
           }
           else
           {
@@ -231,8 +222,8 @@ namespace Demo
           Prowling a = (Prowling)Settings;
           if (a != null)
           {
-            Utilities.Prowler nma = new Utilities.Prowler(a);
-            return nma.Push(WildCardDict, out returncode);
+            Utilities.Prowler prowler = new Utilities.Prowler(a);
+            return prowler.Push(WildCardDict, out returncode);
           }
           else
           {
@@ -244,8 +235,8 @@ namespace Demo
           AndroidPush a = (AndroidPush)Settings;
           if (a != null)
           {
-            Utilities.AndroidRadioOperatorPusher nma = new Utilities.AndroidRadioOperatorPusher(a);
-            return nma.Push(WildCardDict, out returncode);
+            Utilities.AndroidRadioOperatorPusher pusher = new Utilities.AndroidRadioOperatorPusher(a);
+            return pusher.Push(WildCardDict, out returncode);
           }
           else
           {
@@ -335,8 +326,8 @@ namespace Demo
           if (a != null)
           {
 
-            Utilities.ToastySender cru = new Utilities.ToastySender(a);
-            return cru.Push(WildCardDict);
+            Utilities.ToastySender toasty = new Utilities.ToastySender(a);
+            return toasty.Push(WildCardDict);
           }
           else
           {
@@ -349,8 +340,8 @@ namespace Demo
           if (a != null)
           {
 
-            Utilities.HueSender cru = new Utilities.HueSender(a);
-            return cru.Switch();
+            Utilities.HueSender hue = new Utilities.HueSender(a);
+            return hue.Switch();
           }
           else
           {
@@ -363,8 +354,8 @@ namespace Demo
           if (a != null)
           {
 
-            Utilities.ClewareRelais cru = new Utilities.ClewareRelais(a);
-            return cru.Switch();
+            Utilities.ClewareRelais relais = new Utilities.ClewareRelais(a);
+            return relais.Switch();
           }
           else
           {
